@@ -376,14 +376,14 @@ public class ARPage : ScriptableObject
 			color2.a = 1f - txtShowTapTime * 0.5f;
 			GUI.color = color2;
 			// These entries use a 100 px high texture, not the usual 35 px.
-			if (Root.singletonRef.selectedBadgeIndex == 8 || (Root.singletonRef.selectedBadgeIndex == 11 && UICommon.currentLanguageIndex == LanguageType.LANG_CHINESE))
+			if (Root.singletonRef.selectedBadgeIndex == 8 || (Root.singletonRef.selectedBadgeIndex == 11 && UICommon.currentLanguageIndex == UICommon.Language_Type.LT_ChineseSimple))
 			{
 				GUI.DrawTexture(new Rect(120f, 180f, 560f, 100f), UICommon.loadTexture(txtTap[Root.singletonRef.selectedBadgeIndex]));
 			}
 			else if (Root.singletonRef.selectedBadgeIndex == 12)
 			{
 				// Outside Chinese, badge 12 reuses the first tap text.
-				if (UICommon.currentLanguageIndex == LanguageType.LANG_CHINESE)
+				if (UICommon.currentLanguageIndex == UICommon.Language_Type.LT_ChineseSimple)
 				{
 					GUI.DrawTexture(new Rect(120f, 180f, 560f, 35f), UICommon.loadTexture(txtTap[12]));
 				}
@@ -498,13 +498,13 @@ public class ARPage : ScriptableObject
 			color2 = color;
 			color2.a = 1f - txtShowTapTime * 0.5f;
 			GUI.color = color2;
-			if (Root.singletonRef.selectedBadgeIndex == 8 || (Root.singletonRef.selectedBadgeIndex == 11 && UICommon.currentLanguageIndex == LanguageType.LANG_CHINESE))
+			if (Root.singletonRef.selectedBadgeIndex == 8 || (Root.singletonRef.selectedBadgeIndex == 11 && UICommon.currentLanguageIndex == UICommon.Language_Type.LT_ChineseSimple))
 			{
 				GUI.DrawTexture(new Rect(148f * UICommon.wScreenScale, 180f * UICommon.hScreenScale, 560f * UICommon.wScreenScale, 100f * UICommon.hScreenScale), UICommon.loadTexture(txtTap[Root.singletonRef.selectedBadgeIndex]));
 			}
 			else if (Root.singletonRef.selectedBadgeIndex == 12)
 			{
-				if (UICommon.currentLanguageIndex == LanguageType.LANG_CHINESE)
+				if (UICommon.currentLanguageIndex == UICommon.Language_Type.LT_ChineseSimple)
 				{
 					GUI.DrawTexture(new Rect(148f * UICommon.wScreenScale, 180f * UICommon.hScreenScale, 560f * UICommon.wScreenScale, 35f * UICommon.hScreenScale), UICommon.loadTexture(txtTap[12]));
 				}

@@ -254,7 +254,7 @@ public class BadgePage : ScriptableObject
 		
 		// Index 5 holds the only marker path that depends on the language. It is set here rather
 		// than in Start so that switching language and calling this method updates it.
-		if(UICommon.currentLanguageIndex == UICommon.LanguageID.LI_EN)
+		if(UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 		{
 			imgMarker[5] = UICommon.getFileName("Badge/LockUnlock/Group 6");
 		}
@@ -557,7 +557,7 @@ public class BadgePage : ScriptableObject
         }
 	}
 	
-	void  OnGUI ()
+	public void  OnGUI ()
     {
 		// The background is drawn first so that everything in the layout methods sits on top of
 		// it.
@@ -598,7 +598,7 @@ public class BadgePage : ScriptableObject
 	/// runs outside IMGUI, so it fires even when a GUI button drawn in the same band also handles
 	/// the press.
 	/// </summary>
-	void  Update ()
+	public void  Update ()
 	{
 
 		if(Input.GetMouseButtonDown(0))
@@ -645,7 +645,7 @@ public class BadgePage : ScriptableObject
 			
 			if(sendMouseEvent == true)
 			{
-				if(UICommon.currentLanguageIndex == UICommon.LanguageID.LI_EN)
+				if(UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 				{
 					// With the English language, badge 6 (index 5) draws its two sponsor link
 					// buttons inside this band. It is left out here so that a tap on those buttons

@@ -135,5 +135,10 @@ public class MissionPage : ScriptableObject
 				// The scroll view is drawn last so the badges appear above the title and the
 				// buttons.
 				scrollView.OnGUI();	
+
+				if (canShowDebugButton && GUI.Button(new Rect(0, 0, 100, 50), "Debug"))
+				{
+						Root.singletonRef.pageName = Root.PageName.PN_Debug;
+				}
 		}
 }

@@ -442,7 +442,18 @@ public class Root : MonoBehaviour
         {
             return;
         }
+        if (!hasBundleData)
+        {
+            renderLoadingAnimation();
+            return;
+        }
         renderUI();
+
+        if (canShowReactive)
+        {
+            GUI.DrawTexture(new Rect(0, 0, UICommon.screenWidth, UICommon.screenHeight),
+                (Texture2D)Resources.Load(imgReactive));
+        }
     }
 
     void loadScreenshot()
@@ -611,6 +622,7 @@ public class Root : MonoBehaviour
 
     public void gotoBadgePage()
     {
+        singletonRef.pageName = PageName.PN_Badge;
     }
 
     void loadBadgeState()
@@ -655,7 +667,7 @@ public class Root : MonoBehaviour
             badgeStates[i].index = i;
             badgeStates[i].isLock = state;
 
-            PlayerPrefs.SetInt("marker" + i, 1);
+            PlayerPrefs.SetInt("marker" + i, state ? 1 : 0);
         }
 
         bundleVersionInDevice = 0;

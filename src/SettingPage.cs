@@ -78,7 +78,7 @@ public class SettingPage : ScriptableObject
 		
 		GUI.DrawTexture(new Rect(277,214,250,35),UICommon.loadTextureInterface(txtAudio));
 		// The "how" caption and the legal links below are drawn only for English.
-		if(UICommon.currentLanguageIndex==Root.Language_Index.Index_English){
+		if(UICommon.currentLanguageIndex==UICommon.Language_Type.LT_English){
 			GUI.DrawTexture(new Rect(204,88,145,19),UICommon.loadTexture(txtHow));
 		}
 		
@@ -109,7 +109,7 @@ public class SettingPage : ScriptableObject
 			Root.singletonRef.playUISound("Audio/Click_Opt6");
 		}
 		
-		if(UICommon.currentLanguageIndex==Root.Language_Index.Index_English){
+		if(UICommon.currentLanguageIndex==UICommon.Language_Type.LT_English){
 			GUI.DrawTexture(new Rect(145,351,382,13),UICommon.loadTexture(imgPP));
 			
 			if(GUI.Button(new Rect(380,340,112,40),"",btnTOU)){
@@ -132,7 +132,7 @@ public class SettingPage : ScriptableObject
 		GUI.DrawTexture(new Rect(417*UICommon.wScreenScale,78*UICommon.hScreenScale,280*UICommon.wScreenScale,50*UICommon.hScreenScale),UICommon.loadTextureInterface(txtLanguage));
 		
 		GUI.DrawTexture(new Rect(304*UICommon.wScreenScale,214*UICommon.hScreenScale,250*UICommon.wScreenScale,35*UICommon.hScreenScale),UICommon.loadTextureInterface(txtAudio));
-		if(UICommon.currentLanguageIndex==Root.Language_Index.Index_English){
+		if(UICommon.currentLanguageIndex==UICommon.Language_Type.LT_English){
 			GUI.DrawTexture(new Rect(231*UICommon.wScreenScale,88*UICommon.hScreenScale,145*UICommon.wScreenScale,19*UICommon.hScreenScale),UICommon.loadTextureInterface(txtHow));
 		}
 		
@@ -160,7 +160,7 @@ public class SettingPage : ScriptableObject
 			Root.singletonRef.playUISound("Audio/Click_Opt6");
 		}
 		
-		if(UICommon.currentLanguageIndex==Root.Language_Index.Index_English){
+		if(UICommon.currentLanguageIndex==UICommon.Language_Type.LT_English){
 			GUI.DrawTexture(new Rect(172*UICommon.wScreenScale,351*UICommon.hScreenScale,382*UICommon.wScreenScale,13*UICommon.hScreenScale),UICommon.loadTexture(imgPP));
 			
 			if(GUI.Button(new Rect(407*UICommon.wScreenScale,340*UICommon.hScreenScale,112*UICommon.wScreenScale,40*UICommon.hScreenScale),"",btnTOU)){

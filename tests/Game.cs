@@ -52,11 +52,35 @@ public sealed class Game : IDisposable
         return string.Join(" ", w.Skip(1).Take(end - 5));
     }
 
+    /// <summary>Taps the middle of the first button drawn under this name, as a user aims.</summary>
+    public void TapOn(string name, int nth = 0)
+    {
+        var w = Screen().Where(l => l.StartsWith("button ") && Name(l).EndsWith(name)).ElementAt(nth).Split(' ');
+        int end = w.Contains("alpha") ? Array.IndexOf(w, "alpha") : w.Length;
+        float x = float.Parse(w[end - 4]), y = float.Parse(w[end - 3]), width = float.Parse(w[end - 2]), height = float.Parse(w[end - 1]);
+        float right = Math.Min(x + width, UnityEngine.Screen.width), bottom = Math.Min(y + height, UnityEngine.Screen.height);
+        x = Math.Max(x, 0);
+        y = Math.Max(y, 0);
+        Do($"tap {(x + right) / 2} {(y + bottom) / 2}");
+    }
+
+    /// <summary>The rect of the first thing drawn under this name: x, y, width, height.</summary>
+    public float[] Rect(string name)
+    {
+        var w = Drawn(name)[0].Split(' ');
+        int end = w.Contains("alpha") ? Array.IndexOf(w, "alpha") : w.Length;
+        return w.Skip(end - 4).Take(4).Select(float.Parse).ToArray();
+    }
+
     public int Count(string logPrefix) => Log.Count(l => l.StartsWith(logPrefix));
+
+    /// <summary>Set where a job is meant to log a warning; otherwise any error or warning fails the test.</summary>
+    public bool AllowWarnings;
 
     public void Dispose()
     {
         server?.Dispose();
         Engine.Log = Console.WriteLine;
+        if (!AllowWarnings) Assert.DoesNotContain(Log, l => l.StartsWith("Error") || l.StartsWith("Warning"));
     }
 }

@@ -23,7 +23,10 @@ public sealed class Game : IDisposable
         if (withServer) server = new StudioServer(port, Path.Combine(AppContext.BaseDirectory, "www"));
         Environment.SetEnvironmentVariable("WWW_SERVER", "http://127.0.0.1:" + port);
         Engine.Log = Log.Add;
+        // The scripts' static state as a freshly started process has it.
         UICommon.currentLanguageIndex = UICommon.Language_Type.LT_English;
+        STATIC.ani_number = STATIC.two_peoples_ani_status_number = 0;
+        STATIC.found_key = STATIC.idle_key = STATIC.web_left_or_right = false;
         string[] wh = screen.Split('x');
         Scenes.Boot(int.Parse(wh[0]), int.Parse(wh[1]), Data);
         if (toHome) Do("wait 2");

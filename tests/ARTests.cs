@@ -62,6 +62,7 @@ public class ARTests
     {
         using var game = OnAR();
         game.Do("found 009_Marker9_v01", "wait 1.5");
+        Assert.True(game.Shows("AR/txtTap9"));
         GameObject enemy = GameObject.FindGameObjectsWithTag("enemy1").First(e => e.transform.position.z > 0);
         game.Do("tap " + At(enemy.transform.position + new Vector3(0, 0.3f, 0)), "wait 0.2");
         Assert.Contains(game.Screen(), l => l.StartsWith("model marker9spiderman") && l.EndsWith(":Run"));
@@ -96,6 +97,7 @@ public class ARSceneTests
         using var game = ARTests.OnAR();
         game.Do("found 010_Marker10_Poster_v01", "wait 2.5");
         Assert.Equal("Tour", ARTests.Playing(game, "hero10"));
+        Assert.True(game.Shows("AR/txtTap10"));
         game.Do("camera 3 3 -6");
         Assert.Contains("Left", ARTests.Playing(game, "hero10"));
         game.Do("camera -3 3 -6");
@@ -111,6 +113,7 @@ public class ARSceneTests
     {
         using var game = ARTests.OnAR();
         game.Do("found 011_Marker11_Poster_v02", "wait 2.5", "camera 3 3 -6");
+        Assert.True(game.Shows("AR/txtTap11"));
         Assert.Contains("Left", ARTests.Playing(game, "hero11"));
         game.Do("tap 427 200");
         Assert.Equal("Swing", ARTests.Playing(game, "hero11"));
@@ -124,6 +127,7 @@ public class ARSceneTests
     {
         using var game = ARTests.OnAR();
         game.Do("found 012_Marker12", "wait 1");
+        Assert.True(game.Shows("AR/txtTap12"));
         GameObject wall = GameObject.Find("building_wall");
         game.Do("tap " + ARTests.At(wall.transform.position), "wait 0.3");
         Assert.Equal("move", ARTests.Playing(game, "climber"));
@@ -139,6 +143,7 @@ public class ARSceneTests
         using var game = ARTests.OnAR();
         game.Do("found 013_Marker13_1", "wait 1.5");
         Assert.Equal(5, game.Drawn("ar_Action_Indicator").Count);
+        Assert.True(game.Shows("AR/txtTap1"));
         game.Do("tap 800 40");
         Assert.Equal("13_ShootLeft", ARTests.Playing(game, "hero13"));
         Assert.Equal(5, game.Drawn("ar_Action_Indicator_Transparent").Count);
@@ -301,5 +306,23 @@ public class ARRuleTests
         Assert.Equal("Target Practice", Root.singletonRef.textTable.getText("txtBadge1"));
         Assert.Null(Root.singletonRef.textTable.getText("txtBadge3"));
         Assert.Null(Root.singletonRef.textTable.getText("nothing"));
+    }
+
+    [Fact]
+    public void AnUnlockedBadgeShowsOnMissionsAndAfterARestart()
+    {
+        string data;
+        using (var game = ARTests.OnAR())
+        {
+            data = game.Data;
+            game.Do("found 007_Marker7", "wait 3", "lost 007_Marker7");
+            game.TapOn("Home/btnMission");
+            Assert.Equal(7, game.Drawn("Badge/imgLock").Count);
+        }
+        using (var game = new Game(data: data))
+        {
+            Assert.True(ARTests.Unlocked(7));
+            Assert.Equal(12, Root.singletonRef.badgeStates.Take(13).Count(b => b.isLock));
+        }
     }
 }

@@ -39,8 +39,7 @@ namespace UnityEngine
         /// <summary>Starts a fresh device: no scene, no prefabs, time at zero.</summary>
         public static void Reset(int width, int height, string dataPath)
         {
-            foreach (var g in objects) g.destroyed = true;
-            objects.Clear(); pendingDestroys.Clear(); invokes.Clear(); coroutines.Clear();
+            UnloadScene();
             scenes.Clear(); prefabs.Clear(); Resources.cache.Clear();
             pendingLevel = null; QuitRequested = false; Offline = false; networkDown = false;
             ScreenWidth = width; ScreenHeight = height; DataPath = dataPath;
@@ -48,7 +47,6 @@ namespace UnityEngine
             Random.rng = new System.Random(0);
             PlayerPrefs.values = null;
             Input.Clear();
-            Physics.touching.Clear();
         }
 
         public static void AddScene(string name, Action build) => scenes[name] = build;
@@ -62,9 +60,18 @@ namespace UnityEngine
 
         public static void LoadLevelNow(string name)
         {
-            foreach (var g in objects) g.destroyed = true;
-            objects.Clear(); invokes.Clear(); coroutines.Clear(); pendingDestroys.Clear(); Physics.touching.Clear();
+            UnloadScene();
             Deferred(scenes[name]);
+        }
+
+        static void UnloadScene()
+        {
+            foreach (var g in objects)
+            {
+                g.destroyed = true;
+                foreach (var c in g.components) c.destroyed = true;
+            }
+            objects.Clear(); invokes.Clear(); coroutines.Clear(); pendingDestroys.Clear(); Physics.touching.Clear();
         }
 
         internal static void RequestLevel(string name) => pendingLevel = name;

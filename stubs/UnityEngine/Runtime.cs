@@ -125,7 +125,6 @@ namespace UnityEngine
             if (System.IO.File.Exists(file + ".png")) o = Texture2D.FromPng(path, System.IO.File.ReadAllBytes(file + ".png"));
             else if (System.IO.File.Exists(file + ".wav")) o = AudioClip.FromWav(path, System.IO.File.ReadAllBytes(file + ".wav"));
             else if (System.IO.File.Exists(file + ".guiskin")) o = new GUISkin { name = path };
-            if (o == null && Environment.GetEnvironmentVariable("RES_DEBUG") != null) Engine.Log("MISSING " + path);
             return cache[path] = o;
         }
 

@@ -62,8 +62,16 @@ public static class Scenes
         return t;
     }
 
-    static string Turns(string scene) =>
-        scene + " Idle=2~ LookLeft=1 LeftIdle=2~ LookRight=1 RightIdle=2~ LeftReturn=1 RightReturn=1";
+    /// <summary>A poster target of scene 10 or 11: the character turns to the camera, fades in on replay.</summary>
+    static void Poster<T>(int badge, int i, string hero, string clips) where T : Component
+    {
+        GameObject t = Target("ImageTarget" + badge + "_" + i, "0" + badge + "_Marker" + badge + "_Poster_v0" + i, badge);
+        t.AddComponent<T>();
+        GameObject character = Obj(hero, t);
+        Clips(character, clips + " Idle=2~ LookLeft=1 LeftIdle=2~ LookRight=1 RightIdle=2~ LeftReturn=1 RightReturn=1");
+        Model("hero" + badge, character, "fade in");
+        Model("city" + badge, character, "fade in hide");
+    }
 
     static void MainScene()
     {
@@ -110,18 +118,8 @@ public static class Scenes
         for (int i = 1; i <= 2; i++)
         {
             Target("ImageTarget9_" + i, "009_Marker9_v0" + i, 9).AddComponent<MarkerBahaviour9>();
-            GameObject t10 = Target("ImageTarget10_" + i, "010_Marker10_Poster_v0" + i, 10);
-            t10.AddComponent<MarkerBahaviour10>();
-            GameObject hero10 = Obj(i == 1 ? "Animation_10" : "Animation_10_2", t10);
-            Clips(hero10, Turns("Tour=3 Climb=3"));
-            Model("hero10", hero10, "fade in");
-            Model("city10", hero10, "fade in hide");
-            GameObject t11 = Target("ImageTarget11_" + i, "011_Marker11_Poster_v0" + i, 11);
-            t11.AddComponent<MarkerBahaviour11>();
-            GameObject hero11 = Obj(i == 2 ? "Mark_11" : "Mark_11_2", t11);
-            Clips(hero11, Turns("Tour=3 Swing=5"));
-            Model("hero11", hero11, "fade in");
-            Model("city11", hero11, "fade in hide");
+            Poster<MarkerBahaviour10>(10, i, i == 1 ? "Animation_10" : "Animation_10_2", "Tour=3 Climb=3");
+            Poster<MarkerBahaviour11>(11, i, i == 2 ? "Mark_11" : "Mark_11_2", "Tour=3 Swing=5");
         }
         Obj("ImageTarget9").AddComponent<MarkerBahaviour9>();
         Obj("ImageTarget10").AddComponent<MarkerBahaviour10>();

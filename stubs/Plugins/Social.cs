@@ -5,6 +5,9 @@ using System;
 using System.Linq;
 using UnityEngine;
 
+// Sign-in never fails here and no dialog is shown, so the failure and dialog events stay silent.
+#pragma warning disable CS0067
+
 static class PluginEvents
 {
     public static void Fire(Delegate handlers, params object[] args)

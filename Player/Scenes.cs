@@ -81,15 +81,15 @@ public static class Scenes
         GLOBAL global = root.AddComponent<GLOBAL>();
         root.AddComponent<AudioSource>();
 
-        GameObject spiderMan = Obj("spider_man");
-        Clips(spiderMan, "start6=2 idle6=2~ attack6=1.5 attack7=2 idle7=2~");
-        Model("body6", spiderMan);
-        Model("SpiderMan_rope", spiderMan);
-        Model("web6", spiderMan, "rope6");
-        GameObject neck = Obj("neck", spiderMan, 0, 1.5f);
+        GameObject hero6 = Obj("spider_man");
+        Clips(hero6, "start6=2 idle6=2~ attack6=1.5 attack7=2 idle7=2~");
+        Model("body6", hero6);
+        Model("SpiderMan_rope", hero6);
+        Model("web6", hero6, "rope6");
+        GameObject neck = Obj("neck", hero6, 0, 1.5f);
         global.trans_neck = neck.transform;
         global.trans_head = Model("head", neck).transform;
-        global.trans_head_point = Obj("head_point", spiderMan, 0, 1.6f).transform;
+        global.trans_head_point = Obj("head_point", hero6, 0, 1.6f).transform;
 
         Clips(Obj("spider_man_1"), "idle1=2~ attack1_R=1 attack1_L=1");
         Model("body1", GameObject.Find("spider_man_1"));

@@ -176,7 +176,7 @@ namespace UnityEngine
     {
         public float fieldOfView = 60;
 
-        public static Camera main => Engine.objects.Where(g => !g.destroyed && g.tag == "MainCamera" && g.activeInHierarchy)
+        public static Camera main => Engine.Active().Where(g => g.tag == "MainCamera")
             .Select(g => g.camera).FirstOrDefault(c => c != null && c.enabled);
 
         public Ray ScreenPointToRay(Vector3 position)
@@ -254,7 +254,7 @@ namespace UnityEngine
     {
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> Live() => Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy)
+        static List<Collider> Live() => Engine.Active()
             .SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
@@ -278,7 +278,7 @@ namespace UnityEngine
         /// <summary>Sends OnTriggerEnter to both objects when a collider first overlaps a trigger.</summary>
         internal static void CheckTriggers()
         {
-            var all = Live().ToList();
+            var all = Live();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)

@@ -179,8 +179,11 @@ namespace UnityEngine
         internal static void LogException(Exception e) =>
             Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + string.Join("\n", (e.StackTrace ?? "").Split('\n').Take(4)));
 
+        /// <summary>The scene's objects that are alive and active.</summary>
+        internal static IEnumerable<GameObject> Active() => objects.Where(g => !g.destroyed && g.activeInHierarchy);
+
         static IEnumerable<MonoBehaviour> Live() =>
-            objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy)
+            Active().ToList()
                 .SelectMany(g => g.components.OfType<MonoBehaviour>().ToList())
                 .Where(b => !b.destroyed && b.enabled && !b.go.destroyed);
 
@@ -230,7 +233,7 @@ namespace UnityEngine
                 if (!invokes.Remove(i) || i.target.destroyed) continue;
                 Call(i.target, i.method);
             }
-            foreach (var a in objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<Animation>()).ToList())
+            foreach (var a in Active().SelectMany(g => g.components.OfType<Animation>()).ToList())
                 a.Advance(Time.deltaTime);
             foreach (var b in Live()) if (b.started) Call(b, "LateUpdate");
             Physics.CheckTriggers();

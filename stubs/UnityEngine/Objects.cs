@@ -42,7 +42,7 @@ namespace UnityEngine
             return o;
         }
 
-        public static Object[] FindObjectsOfType(Type type) => Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy)
+        public static Object[] FindObjectsOfType(Type type) => Engine.Active()
             .SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
@@ -125,13 +125,13 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) =>
-            Engine.objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
+            Engine.Active().FirstOrDefault(g => g.name == name);
 
         public static GameObject FindGameObjectWithTag(string tag) =>
-            Engine.objects.FirstOrDefault(g => !g.destroyed && g.tag == tag && g.activeInHierarchy);
+            Engine.Active().FirstOrDefault(g => g.tag == tag);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Engine.objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
+            Engine.Active().Where(g => g.tag == tag).ToArray();
     }
 
     public class Component : Object

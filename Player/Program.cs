@@ -123,9 +123,8 @@ public static class Shell
         if (camera == null) yield break;
         foreach (Renderer model in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)).Cast<Renderer>().Where(m => m.enabled))
         {
-            Vector3 p = Quaternion.Inverse(camera.transform.rotation) * (model.transform.position - camera.transform.position);
-            float t = (float)Math.Tan(camera.fieldOfView * Math.PI / 360);
-            if (p.z <= 0 || Math.Abs(p.y / p.z) > t || Math.Abs(p.x / p.z) > t * Engine.ScreenWidth / Engine.ScreenHeight) continue;
+            Vector3 p = camera.WorldToScreenPoint(model.transform.position);
+            if (p.z <= 0 || p.x < 0 || p.x > Engine.ScreenWidth || p.y < 0 || p.y > Engine.ScreenHeight) continue;
             Transform owner = model.transform;
             while (owner != null && owner.GetComponent<Animation>() == null) owner = owner.parent;
             AnimationState playing = owner == null ? null : owner.GetComponent<Animation>().Cast<AnimationState>().FirstOrDefault(s => s.enabled);

@@ -17,12 +17,8 @@ public class ARTests
     /// <summary>Where a point of the scene shows on screen (origin top-left), through the AR camera.</summary>
     internal static string At(Vector3 world)
     {
-        Camera cam = Camera.main;
-        Vector3 p = Quaternion.Inverse(cam.transform.rotation) * (world - cam.transform.position);
-        float t = (float)Math.Tan(cam.fieldOfView * Math.PI / 360);
-        float x = (p.x / p.z / (t * Screen.width / Screen.height) + 1) / 2 * Screen.width;
-        float y = Screen.height - (p.y / p.z / t + 1) / 2 * Screen.height;
-        return $"{x} {y}";
+        Vector3 p = Camera.main.WorldToScreenPoint(world);
+        return $"{p.x} {Screen.height - p.y}";
     }
 
     internal static bool Unlocked(int badge) => !Root.singletonRef.badgeStates[badge - 1].isLock;

@@ -179,12 +179,21 @@ namespace UnityEngine
         public static Camera main => Engine.Active().Where(g => g.tag == "MainCamera")
             .Select(g => g.camera).FirstOrDefault(c => c != null && c.enabled);
 
+        float HalfHeight => (float)Math.Tan(fieldOfView * Math.PI / 360);
+        float HalfWidth => HalfHeight * Screen.width / Screen.height;
+
         public Ray ScreenPointToRay(Vector3 position)
         {
-            float t = (float)Math.Tan(fieldOfView * Math.PI / 360);
-            float x = (2 * position.x / Screen.width - 1) * t * Screen.width / Screen.height;
-            float y = (2 * position.y / Screen.height - 1) * t;
+            float x = (2 * position.x / Screen.width - 1) * HalfWidth;
+            float y = (2 * position.y / Screen.height - 1) * HalfHeight;
             return new Ray(transform.position, transform.rotation * new Vector3(x, y, 1));
+        }
+
+        /// <summary>Where a point shows on screen (origin bottom-left); z is its depth in front of the camera.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            return new Vector3((p.x / p.z / HalfWidth + 1) / 2 * Screen.width, (p.y / p.z / HalfHeight + 1) / 2 * Screen.height, p.z);
         }
     }
 

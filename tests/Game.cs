@@ -56,21 +56,19 @@ public sealed class Game : IDisposable
     }
 
     /// <summary>Taps the middle of the first button drawn under this name, as a user aims.</summary>
-    public void TapOn(string name, int nth = 0)
+    public void TapOn(string name)
     {
-        var w = Screen().Where(l => l.StartsWith("button ") && Name(l).EndsWith(name)).ElementAt(nth).Split(' ');
-        int end = w.Contains("alpha") ? Array.IndexOf(w, "alpha") : w.Length;
-        float x = float.Parse(w[end - 4]), y = float.Parse(w[end - 3]), width = float.Parse(w[end - 2]), height = float.Parse(w[end - 1]);
-        float right = Math.Min(x + width, UnityEngine.Screen.width), bottom = Math.Min(y + height, UnityEngine.Screen.height);
-        x = Math.Max(x, 0);
-        y = Math.Max(y, 0);
-        Do($"tap {(x + right) / 2} {(y + bottom) / 2}");
+        float[] r = RectOf(Screen().First(l => l.StartsWith("button ") && Name(l).EndsWith(name)));
+        float right = Math.Min(r[0] + r[2], UnityEngine.Screen.width), bottom = Math.Min(r[1] + r[3], UnityEngine.Screen.height);
+        Do($"tap {(Math.Max(r[0], 0) + right) / 2} {(Math.Max(r[1], 0) + bottom) / 2}");
     }
 
     /// <summary>The rect of the first thing drawn under this name: x, y, width, height.</summary>
-    public float[] Rect(string name)
+    public float[] Rect(string name) => RectOf(Drawn(name)[0]);
+
+    static float[] RectOf(string line)
     {
-        var w = Drawn(name)[0].Split(' ');
+        var w = line.Split(' ');
         int end = w.Contains("alpha") ? Array.IndexOf(w, "alpha") : w.Length;
         return w.Skip(end - 4).Take(4).Select(float.Parse).ToArray();
     }

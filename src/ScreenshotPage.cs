@@ -96,7 +96,7 @@ public class ScreenshotPage : ScriptableObject
 		// requested, so the menu is not in the captured image and cannot be pressed twice.
 		if(frameSavingBackground<0 && !isWaitingShare){
 			GUI.DrawTexture(new Rect(271,174,262,201),UICommon.loadNormalTexture(bkgShareMenu));
-			GUI.DrawTexture(new Rect(288,182,230,30),UICommon.loadTexture(txtShare));
+			GUI.DrawTexture(new Rect(288,182,230,30),UICommon.loadTextureInterface(txtShare));
 			if(GUI.Button (new Rect(319,304,164,57),"",btnCloseStyle)){
 				gotoARPage();
 				Root.singletonRef.playUISound("Audio/Click_Opt7");

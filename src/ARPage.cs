@@ -595,7 +595,7 @@ public class ARPage : ScriptableObject
 
 	private void showUnlockPrompt854x480()
 	{
-		GUI.BeginGroup(new Rect(0f, 0f + yUnlockOffset * UICommon.hScreenScale, 854f * UICommon.wScreenScale, 480f * UICommon.hScreenScale));
+		GUI.BeginGroup(new Rect(0f, 0f + yUnlockOffset, 854f * UICommon.wScreenScale, 480f * UICommon.hScreenScale));
 		GUI.DrawTexture(new Rect(0f, 244f * UICommon.hScreenScale, 854f * UICommon.wScreenScale, 170f * UICommon.hScreenScale), UICommon.loadNormalTexture(bkgUnlockPrompt));
 		GUI.DrawTexture(new Rect(0f, 318f * UICommon.hScreenScale, 854f * UICommon.wScreenScale, 40f * UICommon.hScreenScale), UICommon.loadTexture(txtUnlock));
 		GUI.DrawTexture(rcBadgeText[unlockBadgeIndex], UICommon.loadTexture(txtBadge[unlockBadgeIndex]));

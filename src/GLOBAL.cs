@@ -233,12 +233,12 @@ public class GLOBAL : MonoBehaviour {
 				case 2: 
 					if (STATIC.spider_man_and_enemy.animation.IsPlaying("pre_idle"+STATIC.ani_number)) {
 						foreach (Touch touch in Input.touches){
-							if (touch.phase != TouchPhase.Began) {
+							if (touch.phase != TouchPhase.Began && check_touch_point(touch.position.x, touch.position.y)) {
 								delay_hide_title();
 								STATIC.play_ani(STATIC.ani_number, 2);
 								
 								STATIC.two_peoples_ani_status_number = 100;
-								
+								break;
 							}
 						}
 					}

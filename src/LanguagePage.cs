@@ -238,7 +238,7 @@ public class LanguagePage : ScriptableObject
 				
 				showRetryBackground();
 				
-				if (GUI.Button(new Rect((100.0f + fxOffset) * UICommon.wScreenScale, 0x117 * UICommon.hScreenScale, 
+				if (GUI.Button(new Rect(fxOffset + 100.0f * UICommon.wScreenScale, 0x117 * UICommon.hScreenScale, 
 	                			0xc0 * UICommon.wScreenScale, 0x39 * UICommon.hScreenScale),
 			                string.Empty, btnCancelStyle))
 				{
@@ -247,7 +247,7 @@ public class LanguagePage : ScriptableObject
 				
 				// Mirrors the cancel button from the right edge: 292 is the 100 left margin plus
 				// the 192 (0xc0) button width.
-				if (GUI.Button(new Rect(UICommon.screenWidth - (292.0f + fxOffset) * UICommon.wScreenScale, 0x117 * UICommon.hScreenScale,
+				if (GUI.Button(new Rect(UICommon.screenWidth - fxOffset - 292.0f * UICommon.wScreenScale, 0x117 * UICommon.hScreenScale,
 	                			0xc0 * UICommon.wScreenScale, 0x39 * UICommon.hScreenScale),
 			                string.Empty, btnTryStyle))
 				{		

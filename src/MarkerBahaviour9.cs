@@ -446,6 +446,7 @@ public class MarkerBahaviour9 : MonoBehaviour
                 vec.y += 159.373f;
                 break;
         }
+        spiderman.transform.localEulerAngles = vec;
 
         Root.singletonRef.onFinishAnimation();
     }

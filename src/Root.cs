@@ -369,7 +369,7 @@ public class Root : MonoBehaviour
         {
             if (startDownloadTime > 0.0f)
             {
-                if (Time.fixedTime - startDownloadTime > 300f)
+                if (isPopupState || Time.fixedTime - startDownloadTime > 300f)
                 {
                     isPopupState = true;
                     GUI.DrawTexture(new Rect(0, 0, UICommon.screenWidth, UICommon.screenHeight),
@@ -1073,6 +1073,7 @@ public class Root : MonoBehaviour
         Debug.Log("end xml-------------------");
         if (tWWW.error != null)
         {
+            isPopupState = true;
         }
         else
         {
@@ -1150,6 +1151,7 @@ public class Root : MonoBehaviour
         {
             Debug.Log(www.error + "   end load asset-------------------------------" + Time.fixedTime);
             www.Dispose();
+            isPopupState = true;
         }
         else
         {

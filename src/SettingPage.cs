@@ -62,12 +62,11 @@ public class SettingPage : ScriptableObject
 		btnLanguageStyle.normal.background=UICommon.loadTexture("Setting/btnLanguage");
 		btnLanguageStyle.active.background=UICommon.loadTexture("Setting/btnLanguageSel");
 		
-		// The On style starts in its selected look, so the page always opens showing sound on
-		// whatever isVideoOn holds.
-		btnSoundOnStyle.normal.background=UICommon.loadTexture("Setting/btnOnSel");
+		// The selected look follows isVideoOn, so the page opens showing the current sound choice.
+		btnSoundOnStyle.normal.background=UICommon.loadTexture(Root.singletonRef.isVideoOn?"Setting/btnOnSel":"Setting/btnOn");
 		btnSoundOnStyle.active.background=UICommon.loadTexture("Setting/btnOnSel");
 		
-		btnSoundOffStyle.normal.background=UICommon.loadTexture("Setting/btnOff");
+		btnSoundOffStyle.normal.background=UICommon.loadTexture(Root.singletonRef.isVideoOn?"Setting/btnOff":"Setting/btnOffSel");
 		btnSoundOffStyle.active.background=UICommon.loadTexture("Setting/btnOffSel");
 	}
 	

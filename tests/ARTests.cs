@@ -62,8 +62,11 @@ public class ARTests
         GameObject enemy = GameObject.FindGameObjectsWithTag("enemy1").First(e => e.transform.position.z > 0);
         game.Do("tap " + At(enemy.transform.position + new Vector3(0, 0.3f, 0)), "wait 0.2");
         Assert.Contains(game.Screen(), l => l.StartsWith("model marker9spiderman") && l.EndsWith(":Run"));
+        Transform hero = GameObject.Find("marker9spiderman(Clone)").transform;
+        float yaw = hero.localEulerAngles.y;
         game.Do("wait 3");
         Assert.True(Unlocked(9));
+        Assert.NotEqual(yaw, hero.localEulerAngles.y, 1);
     }
 
     [Fact]
@@ -244,13 +247,18 @@ public class ARRuleTests
     }
 
     [Fact]
-    public void WithoutATapTheTwoCharacterSceneWaitsInPreIdle()
+    public void WithoutATapTheTwoCharacterSceneWaitsInPreIdleThenOneSceneTapAttacks()
     {
         using var game = ARTests.OnAR();
         game.Do("found 008_Marker8", "wait 4");
         Assert.Equal(2, STATIC.two_peoples_ani_status_number);
         Assert.Equal("pre_idle8", ARTests.Playing(game, "hero"));
         Assert.False(ARTests.Unlocked(8));
+        game.Do("tap 750 345");
+        Assert.Equal("pre_idle8", ARTests.Playing(game, "hero"));
+        game.Do("tap 400 240 460 240", "wait 3");
+        Assert.Equal(1, game.Count("AudioSource.Play: Audio/TASM_Spidey_8"));
+        Assert.True(ARTests.Unlocked(8));
     }
 
     [Theory]

@@ -34,6 +34,17 @@ public class ServerTests
     }
 
     [Fact]
+    public void AConfigTheServerAnswersWithAnErrorShowsThePopupAtOnce()
+    {
+        using var game = new Game(withServer: false, toHome: false);
+        using var server = new StudioServer(new System.Uri(System.Environment.GetEnvironmentVariable("WWW_SERVER")).Port,
+            System.IO.Directory.CreateTempSubdirectory().FullName);
+        game.Do("wait 1");
+        Assert.True(game.Shows("downloadPopup"));
+        Assert.False(game.Shows("Home/bkgHome"));
+    }
+
+    [Fact]
     public void SpanishSwapsInTheBundlesArtAndEnglishBringsItsOwnBack()
     {
         using var game = new Game();

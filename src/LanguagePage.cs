@@ -189,7 +189,7 @@ public class LanguagePage : ScriptableObject
 						}
 						
 						GUI.DrawTexture(new Rect(fxOffset + 34.0f * UICommon.wScreenScale, 213.0f * UICommon.hScreenScale, 
-								0x2dc * UICommon.wScreenScale, 0x26 * UICommon.hScreenScale), 
+								732 * UICommon.wScreenScale, 38 * UICommon.hScreenScale), 
 				                (Texture2D)Resources.Load("txtDownload"));	
 				}
 				else
@@ -197,12 +197,12 @@ public class LanguagePage : ScriptableObject
 						if (Application.internetReachability != NetworkReachability.NotReachable)
 						{
 								GUI.DrawTexture(new Rect(fxOffset + 34.0f * UICommon.wScreenScale, 213.0f * UICommon.hScreenScale, 
-										0x2dc * UICommon.wScreenScale, 0x26 * UICommon.hScreenScale), 
+										732 * UICommon.wScreenScale, 38 * UICommon.hScreenScale), 
 						                (Texture2D)Resources.Load("txtDownload"));
 						}
 				
 						GUI.DrawTexture(new Rect(fxOffset + 19.0f * UICommon.wScreenScale, 151.0f * UICommon.hScreenScale, 
-	                			0x2fa * UICommon.wScreenScale, 0x3e * UICommon.hScreenScale),
+	                			762 * UICommon.wScreenScale, 62 * UICommon.hScreenScale),
 			                (Texture2D)Resources.Load("downloadPopup"));	
 				}
 		}
@@ -238,17 +238,17 @@ public class LanguagePage : ScriptableObject
 				
 				showRetryBackground();
 				
-				if (GUI.Button(new Rect(fxOffset + 100.0f * UICommon.wScreenScale, 0x117 * UICommon.hScreenScale, 
-	                			0xc0 * UICommon.wScreenScale, 0x39 * UICommon.hScreenScale),
+				if (GUI.Button(new Rect(fxOffset + 100.0f * UICommon.wScreenScale, 279 * UICommon.hScreenScale, 
+	                			192 * UICommon.wScreenScale, 57 * UICommon.hScreenScale),
 			                string.Empty, btnCancelStyle))
 				{
 						onCancelDownload();
 				}
 				
 				// Mirrors the cancel button from the right edge: 292 is the 100 left margin plus
-				// the 192 (0xc0) button width.
-				if (GUI.Button(new Rect(UICommon.screenWidth - fxOffset - 292.0f * UICommon.wScreenScale, 0x117 * UICommon.hScreenScale,
-	                			0xc0 * UICommon.wScreenScale, 0x39 * UICommon.hScreenScale),
+				// the 192 button width.
+				if (GUI.Button(new Rect(UICommon.screenWidth - fxOffset - 292.0f * UICommon.wScreenScale, 279 * UICommon.hScreenScale,
+	                			192 * UICommon.wScreenScale, 57 * UICommon.hScreenScale),
 			                string.Empty, btnTryStyle))
 				{		
 						// Retry is ignored while offline, so the prompt stays up until the network

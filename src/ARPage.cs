@@ -134,7 +134,7 @@ public class ARPage : ScriptableObject
 		rcBadge[10] = new Rect(4f, 248f, 159f, 134f);
 		rcBadge[11] = new Rect(-5f, 249f, 165f, 134f);
 		rcBadge[12] = new Rect(17f, 247f, 125f, 134f);
-		for (int i = 0; i < 13; i++)
+		for (int i = 0; i < maxBadgeCount; i++)
 		{
 			rcBadgeText[i] = new Rect(0f, 282f, 800f, 50f);
 		}
@@ -157,7 +157,7 @@ public class ARPage : ScriptableObject
 		rcBadge[10] = new Rect(31f * UICommon.wScreenScale, 248f * UICommon.hScreenScale, 159f * UICommon.wScreenScale, 134f * UICommon.hScreenScale);
 		rcBadge[11] = new Rect(22f * UICommon.wScreenScale, 249f * UICommon.hScreenScale, 165f * UICommon.wScreenScale, 134f * UICommon.hScreenScale);
 		rcBadge[12] = new Rect(44f * UICommon.wScreenScale, 247f * UICommon.hScreenScale, 125f * UICommon.wScreenScale, 134f * UICommon.hScreenScale);
-		for (int i = 0; i < 13; i++)
+		for (int i = 0; i < maxBadgeCount; i++)
 		{
 			rcBadgeText[i] = new Rect(0f, 283f * UICommon.hScreenScale, 854f * UICommon.wScreenScale, 50f * UICommon.hScreenScale);
 		}
@@ -190,7 +190,7 @@ public class ARPage : ScriptableObject
 		btnNoStyle = new GUIStyle();
 		btnNoStyle.normal.background = UICommon.loadTexture("AR/btnNo");
 		btnNoStyle.active.background = UICommon.loadTexture("AR/btnNoSel");
-		for (int i = 0; i < 13; i++)
+		for (int i = 0; i < maxBadgeCount; i++)
 		{
 			// Badge assets are numbered from 1, so slot i loads "Badge i+1".
 			imgBadge[i] = "AR/Badge " + (i + 1) + " copy";
@@ -222,7 +222,7 @@ public class ARPage : ScriptableObject
 		txtShareUnlock = "Badge/txtShareTitle";
 		txtUnlock = "AR/txtUnlock";
 		txtSearch = "AR/txtSearch";
-		for (int i = 0; i < 13; i++)
+		for (int i = 0; i < maxBadgeCount; i++)
 		{
 			txtBadge[i] = "AR/ar_txt" + (i + 1);
 			txtTap[i] = "AR/txtTap" + (i + 1);
@@ -666,7 +666,7 @@ public class ARPage : ScriptableObject
 		}
 		else
 		{
-			color2.a = 1f - ellapseMaskTime / 1f;
+			color2.a = 1f - ellapseMaskTime / takePhotoTime;
 		}
 		// The timer advances after the alpha is read, so the first frame after a capture draws at
 		// alpha 0.

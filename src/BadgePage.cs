@@ -272,24 +272,24 @@ public class BadgePage : ScriptableObject
 	
 	void OnGUI800x480()
 	{
-		// The marker picture is chosen by the first matching case. Index 7 with language index 0
-		// draws no marker at all. Other cases swap in a picture for one language, and anything
+		// The marker picture is chosen by the first matching case. Index 7 in English draws no
+		// marker at all. Other cases swap in a picture for one language, and anything
 		// unmatched uses the imgMarker entry for the selected badge.
-		if (Root.singletonRef.selectedBadgeIndex == 7 && UICommon.currentLanguageIndex == 0)
+		if (Root.singletonRef.selectedBadgeIndex == 7 && UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 		{
 		}
 		//Badge 13
-		else if (Root.singletonRef.selectedBadgeIndex == 12 && UICommon.currentLanguageIndex == 0)
+		else if (Root.singletonRef.selectedBadgeIndex == 12 && UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 		{
 			GUI.DrawTexture(new Rect(420f, 30f * UICommon.hScreenScale, 182f * UICommon.wScreenScale, 118f * UICommon.hScreenScale), UICommon.loadNormalTexture("Badge/LockUnlock/Group 13_English"));
 		}
 		//Badge 9
-		else if (Root.singletonRef.selectedBadgeIndex == 8 && UICommon.currentLanguageIndex != 0)
+		else if (Root.singletonRef.selectedBadgeIndex == 8 && UICommon.currentLanguageIndex != UICommon.Language_Type.LT_English)
 		{
 			GUI.DrawTexture(new Rect(420f, 30f * UICommon.hScreenScale, 182f * UICommon.wScreenScale, 183f * UICommon.hScreenScale), UICommon.loadNormalTexture("Badge/LockUnlock/Group 9b"));
 		}
 		//Badge 6
-		else if (Root.singletonRef.selectedBadgeIndex == 5 && UICommon.currentLanguageIndex != 0)
+		else if (Root.singletonRef.selectedBadgeIndex == 5 && UICommon.currentLanguageIndex != UICommon.Language_Type.LT_English)
 		{
 			GUI.DrawTexture(new Rect(420f, 30f * UICommon.hScreenScale, 182f * UICommon.wScreenScale, 183f * UICommon.hScreenScale), UICommon.loadNormalTexture("Badge/LockUnlock/Group 6b"));
 		}
@@ -306,11 +306,11 @@ public class BadgePage : ScriptableObject
 		
 		
 			
-		// The logo picture is shown for both badge 6 and badge 7 (indexes 5 and 6), and only with
-		// language index 0.
+		// The logo picture is shown for both badge 6 and badge 7 (indexes 5 and 6), and only in
+		// English.
 		if (Root.singletonRef.selectedBadgeIndex == 5 || Root.singletonRef.selectedBadgeIndex == 6)
 		{
-			if (UICommon.currentLanguageIndex == 0)
+			if (UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 			{
 				GUI.DrawTexture(new Rect(120f, 57f, 199f, 137f), UICommon.loadTexture(imgMarker6Logo));
 			}
@@ -320,7 +320,7 @@ public class BadgePage : ScriptableObject
 		if (Root.singletonRef.selectedBadgeIndex == 5)
 		{
 			
-			if (UICommon.currentLanguageIndex == 0)
+			if (UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 			{
 				if( GUI.Button( new Rect(150f, 304f, 485f, 31f), string.Empty, btnMarker6Style1))
 				{
@@ -342,9 +342,9 @@ public class BadgePage : ScriptableObject
 
 		GUI.DrawTexture(rcBadgeText[Root.singletonRef.selectedBadgeIndex],  UICommon.loadTextureInterface(txtBadge[Root.singletonRef.selectedBadgeIndex]));
 		
-		// For badges past index 7, when the language index is not 0, the description from index 3
+		// For badges past index 7, when the language is not English, the description from index 3
 		// is drawn in place of the badge's own description, together with its rect.
-		if(Root.singletonRef.selectedBadgeIndex > 7 && UICommon.currentLanguageIndex != 0)
+		if(Root.singletonRef.selectedBadgeIndex > 7 && UICommon.currentLanguageIndex != UICommon.Language_Type.LT_English)
 		{
 			GUI.DrawTexture(rcDiscription[3],  UICommon.loadTextureInterface(txtDiscription[3]));
 		}
@@ -426,21 +426,21 @@ public class BadgePage : ScriptableObject
 	void OnGUI854x480()
 	{
 
-		if (Root.singletonRef.selectedBadgeIndex == 7 && UICommon.currentLanguageIndex == 0)
+		if (Root.singletonRef.selectedBadgeIndex == 7 && UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 		{
 		}
 		//Badge 13
-		else if (Root.singletonRef.selectedBadgeIndex == 12 && UICommon.currentLanguageIndex == 0)
+		else if (Root.singletonRef.selectedBadgeIndex == 12 && UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 		{
 			GUI.DrawTexture(new Rect(447f * UICommon.wScreenScale, 30f * UICommon.hScreenScale, 182f * UICommon.wScreenScale, 118f * UICommon.hScreenScale), UICommon.loadNormalTexture("Badge/LockUnlock/Group 13_English"));
 		}
 		//Badge 9
-		else if (Root.singletonRef.selectedBadgeIndex == 8 && UICommon.currentLanguageIndex != 0)
+		else if (Root.singletonRef.selectedBadgeIndex == 8 && UICommon.currentLanguageIndex != UICommon.Language_Type.LT_English)
 		{
 			GUI.DrawTexture(new Rect(447f * UICommon.wScreenScale, 30f * UICommon.hScreenScale, 182f * UICommon.wScreenScale, 183f * UICommon.hScreenScale), UICommon.loadNormalTexture("Badge/LockUnlock/Group 9b"));
 		}
 		//Badge 6
-		else if (Root.singletonRef.selectedBadgeIndex == 5 && UICommon.currentLanguageIndex != 0)
+		else if (Root.singletonRef.selectedBadgeIndex == 5 && UICommon.currentLanguageIndex != UICommon.Language_Type.LT_English)
 		{
 			GUI.DrawTexture(new Rect(447f * UICommon.wScreenScale, 30f * UICommon.hScreenScale, 182f * UICommon.wScreenScale, 183f * UICommon.hScreenScale), UICommon.loadNormalTexture("Badge/LockUnlock/Group 6b"));
 		}
@@ -456,7 +456,7 @@ public class BadgePage : ScriptableObject
 			
 		if (Root.singletonRef.selectedBadgeIndex == 5 || Root.singletonRef.selectedBadgeIndex == 6)
 		{
-			if (UICommon.currentLanguageIndex == 0)
+			if (UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 			{
 				GUI.DrawTexture(new Rect(147f * UICommon.wScreenScale, 57f * UICommon.hScreenScale, 199f * UICommon.wScreenScale, 137f * UICommon.hScreenScale), UICommon.loadTexture(imgMarker6Logo));
 			}
@@ -466,7 +466,7 @@ public class BadgePage : ScriptableObject
 		if (Root.singletonRef.selectedBadgeIndex == 5)
 		{
 			
-			if (UICommon.currentLanguageIndex == 0)
+			if (UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
 			{
 				if( GUI.Button( new Rect(177f * UICommon.wScreenScale, 306f * UICommon.hScreenScale, 485f * UICommon.wScreenScale, 28f * UICommon.hScreenScale), string.Empty, btnMarker6Style1))
 				{
@@ -488,7 +488,7 @@ public class BadgePage : ScriptableObject
 
 		GUI.DrawTexture(rcBadgeText[Root.singletonRef.selectedBadgeIndex],  UICommon.loadTextureInterface(txtBadge[Root.singletonRef.selectedBadgeIndex]));
 		
-		if(Root.singletonRef.selectedBadgeIndex > 7 && UICommon.currentLanguageIndex != 0)
+		if(Root.singletonRef.selectedBadgeIndex > 7 && UICommon.currentLanguageIndex != UICommon.Language_Type.LT_English)
 		{
 			GUI.DrawTexture(rcDiscription[3],  UICommon.loadTextureInterface(txtDiscription[3]));
 		}

@@ -10,14 +10,14 @@ public class BadgeScroll : MyBaseScrollView {
 	/// Every array has maxBadgeCount entries. Index i uses the "Badge i+1" textures and
 	/// badgeStates[i].
 	/// </summary>
-	public Rect[] badgeRect = new Rect[13];
+	public Rect[] badgeRect = new Rect[maxBadgeCount];
 	
-	Rect[] lockRect = new Rect[13];
+	Rect[] lockRect = new Rect[maxBadgeCount];
 	
 	public const int maxBadgeCount = 13;
 	string lockImage;
 	
-	GUIStyle[] btnBadgeStyle = new GUIStyle[13];
+	GUIStyle[] btnBadgeStyle = new GUIStyle[maxBadgeCount];
 	
 	void Start800x480() {
 		

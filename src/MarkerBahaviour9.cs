@@ -17,7 +17,7 @@ public class MarkerBahaviour9 : MonoBehaviour
 
     private GameObject[] enemyCopy = new GameObject[5];
     private const int totalAnimationCount = 5;
-    private float[] distance = new float[5];
+    private float[] distance = new float[totalAnimationCount];
     private float currentRotateTime = -10f;
     private float maxRotateTime = 0;
     private Vector3 lastHitPoint = Vector3.zero;
@@ -28,7 +28,7 @@ public class MarkerBahaviour9 : MonoBehaviour
     private GameObject indicator1;
     private GameObject indicator2;
 
-    private bool[] generateEnemyTypeFlag = new bool[5];
+    private bool[] generateEnemyTypeFlag = new bool[totalAnimationCount];
     private float degree = 0f;
 
 
@@ -461,16 +461,16 @@ public class MarkerBahaviour9 : MonoBehaviour
         int index = 0;
         // When all five types have been used, the flags are cleared, so each cycle uses every type
         // once before any repeats.
-        for (; index < 5; ++index)
+        for (; index < totalAnimationCount; ++index)
         {
             if (!generateEnemyTypeFlag[index])
             {
                 break;
             }
         }
-        if (index == 5)
+        if (index == totalAnimationCount)
         {
-            for (index = 0; index < 5; ++index)
+            for (index = 0; index < totalAnimationCount; ++index)
             {
                 generateEnemyTypeFlag[index] = false;
             }

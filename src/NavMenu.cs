@@ -174,7 +174,7 @@ public class NavMenu: ScriptableObject {
         }
         /**********Button Bottom***********/
         
-        if((int)UICommon.currentLanguageIndex == 0 && Root.singletonRef.pageName == Root.PageName.PN_Home){
+        if(UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English && Root.singletonRef.pageName == Root.PageName.PN_Home){
             GUI.DrawTexture(new Rect(    58*UICommon.wScreenScale,
                                                     380*UICommon.hScreenScale,
                                                     119*UICommon.wScreenScale,
@@ -264,7 +264,7 @@ public class NavMenu: ScriptableObject {
         }
         /**********Button Bottom***********/
         
-        if((int)UICommon.currentLanguageIndex == 0 && Root.singletonRef.pageName == Root.PageName.PN_Home){
+        if(UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English && Root.singletonRef.pageName == Root.PageName.PN_Home){
             GUI.DrawTexture(new Rect(31,
                                                 380,
                                                 119,

@@ -826,7 +826,7 @@ public class Root : MonoBehaviour
         string imgUrl;
         string badgeName;
 
-        if ((int)UICommon.currentLanguageIndex == 0)
+        if (UICommon.currentLanguageIndex == UICommon.Language_Type.LT_English)
         {
             applink = doc.GetElementsByTagName("applink").Item(0).InnerText;
         }

@@ -248,8 +248,7 @@ public class ARPage : ScriptableObject
 		// true.
 		if (isTakingPhoto)
 		{
-			string text = "screenshot.png";
-			Application.CaptureScreenshot(text);
+			Application.CaptureScreenshot("screenshot.png");
 			Root.singletonRef.startLoadScreenshot();
 			isTakingPhoto = false;
 			bShowNavMenu = false;
@@ -660,7 +659,7 @@ public class ARPage : ScriptableObject
 		Color color2 = color;
 		// Rises from 0 to 1 over the first 0.5 s. At 0.5 s it drops to 0.5 and falls to 0 at 1 s,
 		// and it stays negative, so invisible, afterwards.
-		if ((double)ellapseMaskTime < 0.5)
+		if (ellapseMaskTime < 0.5f)
 		{
 			color2.a = ellapseMaskTime * 2f;
 		}
@@ -724,19 +723,19 @@ public class ARPage : ScriptableObject
 			}
 			if (!Root.singletonRef.canShowIndicatorTransparent)
 			{
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f, ((float)Screen.height - 100f - 111f) * 0.5f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f - 300f, ((float)Screen.height - 100f - 111f) * 0.5f - 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f + 300f, ((float)Screen.height - 100f - 111f) * 0.5f - 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f - 300f, ((float)Screen.height - 100f - 111f) * 0.5f + 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f + 300f, ((float)Screen.height - 100f - 111f) * 0.5f + 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f, (Screen.height - 100f - 111f) * 0.5f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f - 300f, (Screen.height - 100f - 111f) * 0.5f - 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f + 300f, (Screen.height - 100f - 111f) * 0.5f - 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f - 300f, (Screen.height - 100f - 111f) * 0.5f + 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f + 300f, (Screen.height - 100f - 111f) * 0.5f + 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator"));
 			}
 			else
 			{
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f, ((float)Screen.height - 100f - 111f) * 0.5f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f - 300f, ((float)Screen.height - 100f - 111f) * 0.5f - 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f + 300f, ((float)Screen.height - 100f - 111f) * 0.5f - 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f - 300f, ((float)Screen.height - 100f - 111f) * 0.5f + 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f) * 0.5f + 300f, ((float)Screen.height - 100f - 111f) * 0.5f + 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f, (Screen.height - 100f - 111f) * 0.5f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f - 300f, (Screen.height - 100f - 111f) * 0.5f - 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f + 300f, (Screen.height - 100f - 111f) * 0.5f - 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f - 300f, (Screen.height - 100f - 111f) * 0.5f + 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f) * 0.5f + 300f, (Screen.height - 100f - 111f) * 0.5f + 100f, 119f, 111f), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
 			}
 		}
 		else
@@ -749,19 +748,19 @@ public class ARPage : ScriptableObject
 			{
 				// Same pattern scaled. Here 211 is the 100 px band plus the 111 px icon height,
 				// both scaled by height.
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f - 300f * UICommon.wScreenScale, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f - 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f + 300f * UICommon.wScreenScale, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f - 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f - 300f * UICommon.wScreenScale, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f + 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f + 300f * UICommon.wScreenScale, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f + 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f - 300f * UICommon.wScreenScale, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f - 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f + 300f * UICommon.wScreenScale, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f - 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f - 300f * UICommon.wScreenScale, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f + 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f + 300f * UICommon.wScreenScale, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f + 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator"));
 			}
 			else
 			{
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f - 300f * UICommon.wScreenScale, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f - 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f + 300f * UICommon.wScreenScale, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f - 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f - 300f * UICommon.wScreenScale, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f + 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
-				GUI.DrawTexture(new Rect(((float)Screen.width - 119f * UICommon.wScreenScale) * 0.5f + 300f * UICommon.wScreenScale, ((float)Screen.height - 211f * UICommon.hScreenScale) * 0.5f + 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f - 300f * UICommon.wScreenScale, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f - 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f + 300f * UICommon.wScreenScale, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f - 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f - 300f * UICommon.wScreenScale, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f + 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
+				GUI.DrawTexture(new Rect((Screen.width - 119f * UICommon.wScreenScale) * 0.5f + 300f * UICommon.wScreenScale, (Screen.height - 211f * UICommon.hScreenScale) * 0.5f + 100f * UICommon.hScreenScale, 119f * UICommon.wScreenScale, 111f * UICommon.hScreenScale), (Texture2D)Resources.Load("ar_Action_Indicator_Transparent"));
 			}
 		}
 	}

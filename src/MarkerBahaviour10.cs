@@ -151,8 +151,7 @@ public class MarkerBahaviour10 : MonoBehaviour {
 		}
 		
 		if(!haveClimb){
-			GameObject camera = null;
-			camera = GameObject.Find("ARCamera");
+			GameObject camera = GameObject.Find("ARCamera");
 			
 			if(camera != null){
 				

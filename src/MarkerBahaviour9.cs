@@ -486,7 +486,7 @@ public class MarkerBahaviour9 : MonoBehaviour
 
         generateEnemyTypeFlag[type - 1] = true;
 
-        e = ((GameObject)Instantiate(enemyCopy[0]));
+        e = (GameObject)Instantiate(enemyCopy[0]);
         if (targetIndex == 1)
         {
             enemy1 = e;

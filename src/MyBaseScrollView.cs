@@ -117,7 +117,7 @@ public class MyBaseScrollView : ScriptableObject {
     void handleMouseEvent(){
         // Input.mousePosition has its origin at the bottom-left, but GUI Rects use the top-left,
         // so y is flipped before the hit test.
-        Vector2 mousePos = (Vector3)Input.mousePosition;
+        Vector2 mousePos = Input.mousePosition;
         mousePos.y = Screen.height-mousePos.y;//Convert from standard screen to drawing screen
         
         if(scrollRect.Contains(mousePos)){

@@ -39,12 +39,12 @@ public class web : MonoBehaviour {
 		{
 			switch(frame_number)
 			{
-			case 1:((Light)STATIC.Red_Light_R).enabled=true;break;
+			case 1:STATIC.Red_Light_R.enabled=true;break;
 			// The int overload of Random.Range leaves out the upper bound, so this picks clip 1 to
 			// 7.
 			case 2:Root.singletonRef.playARSound("Audio/Shooter"+(Random.Range(1,8)));break;
 			case 3:STATIC.Web_smoke_R.emit=true;break;
-			case 4:((Light)STATIC.Red_Light_R).enabled=false;break;
+			case 4:STATIC.Red_Light_R.enabled=false;break;
 			case 5:STATIC.Web_smoke_R.emit=false;break;
 
 			}
@@ -82,7 +82,7 @@ public class web : MonoBehaviour {
 		}
 		else
 		{
-			((Light)STATIC.Red_Light_R).enabled=false;
+			STATIC.Red_Light_R.enabled=false;
 
 		}
 	}

@@ -409,8 +409,8 @@ public class ARPage : ScriptableObject
 		// replay button is allowed and STATIC.idle_key is set.
 		if (Root.singletonRef.showReplayButton && STATIC.idle_key && GUI.Button(new Rect(714f, 14f, 48f, 49f), string.Empty, btnReplayStyle))
 		{
-			GLOBAL gLOBAL = GameObject.Find("Root").GetComponent("GLOBAL") as GLOBAL;
-			gLOBAL.replayAnimation();
+			GLOBAL global = GameObject.Find("Root").GetComponent("GLOBAL") as GLOBAL;
+			global.replayAnimation();
 		}
 	}
 
@@ -526,8 +526,8 @@ public class ARPage : ScriptableObject
 		txtShowTwitterShareTime += Time.deltaTime;
 		if (Root.singletonRef.showReplayButton && STATIC.idle_key && GUI.Button(new Rect(741f * UICommon.wScreenScale, 14f * UICommon.hScreenScale, 48f * UICommon.wScreenScale, 49f * UICommon.hScreenScale), string.Empty, btnReplayStyle))
 		{
-			GLOBAL gLOBAL = GameObject.Find("Root").GetComponent("GLOBAL") as GLOBAL;
-			gLOBAL.replayAnimation();
+			GLOBAL global = GameObject.Find("Root").GetComponent("GLOBAL") as GLOBAL;
+			global.replayAnimation();
 		}
 	}
 

@@ -58,11 +58,11 @@ public class DefaultTrackableEventHandler : MonoBehaviour,  ITrackableEventHandl
                                     TrackableBehaviour.Status previousStatus,
                                     TrackableBehaviour.Status newStatus)
     {
-        // A repeated status re-shows the scene only when Root.canRetected is set. It is cleared
+        // A repeated status re-shows the scene only when Root.canRedetect is set. It is cleared
         // after every show and every loss, so each permit gives one re-show.
         if (previousStatus == newStatus)
         {
-            if (Root.singletonRef.canRetected)
+            if (Root.singletonRef.canRedetect)
             {
                 if (newStatus == TrackableBehaviour.Status.DETECTED ||
                     newStatus == TrackableBehaviour.Status.TRACKED)
@@ -84,7 +84,7 @@ public class DefaultTrackableEventHandler : MonoBehaviour,  ITrackableEventHandl
             {
                 OnTrackingLost();
                 // Runs after OnTrackingLost, so a repeated lost status cannot trigger a re-show.
-                Root.singletonRef.canRetected = false;
+                Root.singletonRef.canRedetect = false;
             }
         }
     }
@@ -363,8 +363,8 @@ public class DefaultTrackableEventHandler : MonoBehaviour,  ITrackableEventHandl
             OnTrackingFound();
 
             // Cleared after showing, so a repeated same-status callback does not replay the scene
-            // until canRetected is set again.
-            Root.singletonRef.canRetected = false;
+            // until canRedetect is set again.
+            Root.singletonRef.canRedetect = false;
         }
     }
 

@@ -355,7 +355,7 @@ public class NavMenu: ScriptableObject {
         loseAllTheMarker();
         CameraDevice.Instance.Start();
         Root.singletonRef.pageName = Root.PageName.PN_AR;
-        Root.singletonRef.canRetected = true;
+        Root.singletonRef.canRedetect = true;
         Root.singletonRef.showReplayButton = true;
     }
     

@@ -57,7 +57,7 @@ public class Root : MonoBehaviour
     private MediaManager mediaManager = null;
     public TextTable textTable = null;
     public string currentMarkerName = null;
-    public bool canRetected = false;
+    public bool canRedetect = false;
     public bool canShowIndicator = false;
     public bool canShowIndicatorTransparent = false;
     public bool hideControl = false;
@@ -82,7 +82,7 @@ public class Root : MonoBehaviour
     private int loadingAnimationIndex = 0;
     private float loadingAnimationTime = 0;
     public bool isLoadingLanguage = false;
-    public bool isVideoOn = true;
+    public bool isSoundOn = true;
     private string currentVersionFor = "sony";
 
     private GUIStyle btnQuitStyle;
@@ -907,7 +907,7 @@ public class Root : MonoBehaviour
 
     public void playUISound(string name)
     {
-        if (!isVideoOn)
+        if (!isSoundOn)
         {
             return;
         }
@@ -917,7 +917,7 @@ public class Root : MonoBehaviour
 
     public void playARSoundLoop(string name)
     {
-        if (!isVideoOn)
+        if (!isSoundOn)
         {
             return;
         }
@@ -941,7 +941,7 @@ public class Root : MonoBehaviour
 
     public void playARSound(string name)
     {
-        if (!isVideoOn)
+        if (!isSoundOn)
         {
             return;
         }

@@ -259,7 +259,7 @@ public class ScreenshotPage : ScriptableObject
 		CameraDevice.Instance.Start();
 		
 		Root.singletonRef.pageName=Root.PageName.PN_AR;
-		Root.singletonRef.canRetected=true;
+		Root.singletonRef.canRedetect=true;
 		Root.singletonRef.showReplayButton=true;
 						
 		canShowConfirmMenu=true;

@@ -62,11 +62,11 @@ public class SettingPage : ScriptableObject
 		btnLanguageStyle.normal.background=UICommon.loadTexture("Setting/btnLanguage");
 		btnLanguageStyle.active.background=UICommon.loadTexture("Setting/btnLanguageSel");
 		
-		// The selected look follows isVideoOn, so the page opens showing the current sound choice.
-		btnSoundOnStyle.normal.background=UICommon.loadTexture(Root.singletonRef.isVideoOn?"Setting/btnOnSel":"Setting/btnOn");
+		// The selected look follows isSoundOn, so the page opens showing the current sound choice.
+		btnSoundOnStyle.normal.background=UICommon.loadTexture(Root.singletonRef.isSoundOn?"Setting/btnOnSel":"Setting/btnOn");
 		btnSoundOnStyle.active.background=UICommon.loadTexture("Setting/btnOnSel");
 		
-		btnSoundOffStyle.normal.background=UICommon.loadTexture(Root.singletonRef.isVideoOn?"Setting/btnOff":"Setting/btnOffSel");
+		btnSoundOffStyle.normal.background=UICommon.loadTexture(Root.singletonRef.isSoundOn?"Setting/btnOff":"Setting/btnOffSel");
 		btnSoundOffStyle.active.background=UICommon.loadTexture("Setting/btnOffSel");
 	}
 	
@@ -92,19 +92,19 @@ public class SettingPage : ScriptableObject
 		}
 		
 		// The two sound buttons swap their normal backgrounds so the current choice stays
-		// highlighted; the flag set is isVideoOn.
+		// highlighted; the flag set is isSoundOn.
 		if(GUI.Button(new Rect(401,256,88,57),"",btnSoundOnStyle)){
 			btnSoundOnStyle.normal.background=UICommon.loadTexture("Setting/btnOnSel");
 			btnSoundOffStyle.normal.background=UICommon.loadTexture("Setting/btnOff");
 			
-			Root.singletonRef.isVideoOn = true;
+			Root.singletonRef.isSoundOn = true;
 			Root.singletonRef.playUISound("Audio/Click_Opt6");
 		}
 		if(GUI.Button(new Rect(316,256,88,57),"",btnSoundOffStyle)){
 			btnSoundOffStyle.normal.background=UICommon.loadTexture("Setting/btnOffSel");
 			btnSoundOnStyle.normal.background=UICommon.loadTexture("Setting/btnOn");
 			
-			Root.singletonRef.isVideoOn = false;
+			Root.singletonRef.isSoundOn = false;
 			Root.singletonRef.playUISound("Audio/Click_Opt6");
 		}
 		
@@ -148,14 +148,14 @@ public class SettingPage : ScriptableObject
 			btnSoundOnStyle.normal.background=UICommon.loadTexture("Setting/btnOnSel");
 			btnSoundOffStyle.normal.background=UICommon.loadTexture("Setting/btnOff");
 			
-			Root.singletonRef.isVideoOn = true;
+			Root.singletonRef.isSoundOn = true;
 			Root.singletonRef.playUISound("Audio/Click_Opt6");
 		}
 		if(GUI.Button(new Rect(343*UICommon.wScreenScale,256*UICommon.hScreenScale,88*UICommon.wScreenScale,57*UICommon.hScreenScale),"",btnSoundOffStyle)){
 			btnSoundOffStyle.normal.background=UICommon.loadTexture("Setting/btnOffSel");
 			btnSoundOnStyle.normal.background=UICommon.loadTexture("Setting/btnOn");
 			
-			Root.singletonRef.isVideoOn = false;
+			Root.singletonRef.isSoundOn = false;
 			Root.singletonRef.playUISound("Audio/Click_Opt6");
 		}
 		
